@@ -55,7 +55,7 @@ public class MUIBezierMenuList : BaseUIController
             firstPercent = 0.5f - (GameInfo.GetCurrentLevel() - 1) * gapValue;
         }
 
-        mIndex = GameInfo.GetCurrentLevel() - 1;
+        mIndex = Mathf.RoundToInt((0.5f - firstPercent) / gapValue);
         UpdateFreezePercent();
 
 
@@ -163,9 +163,10 @@ public class MUIBezierMenuList : BaseUIController
         int gapStep = 0;
         // Leaves gapStep equal to the title's Level.
         for (; gapStep < currentPlayerTitleInfo.Level; gapStep++) { }
-        if (gapStep >= stageNum)
-            gapStep = stageNum;
         mFreezeIndex = gapStep;
+        // With no stage locked, the bound below is the last stage.
+        if (gapStep >= stageNum)
+            gapStep = stageNum - 1;
         // Lowest firstPercent allowed. Stage mFreezeIndex, the first locked one, can still be
         // centred, and the extra 0.01 keeps float error from rejecting it. For example, Level 3
         // gives -0.01, which lets index 3 sit at 0.0.
@@ -239,7 +240,6 @@ public class MUIBezierMenuList : BaseUIController
             if (isTeach)
                 return;
             float endPercent = 0f;
-            this.isDragEnd = true;
             this.isCanClick = false;
             for (int i = 0; i < listGos.Count; i++)
             {
@@ -254,6 +254,7 @@ public class MUIBezierMenuList : BaseUIController
                 this.isCanClick = true;
                 return;
             }
+            this.isDragEnd = true;
             HideStageImg();
             PlayTweenGroup(listGo, 9);
 
@@ -449,6 +450,8 @@ public class MUIBezierMenuList : BaseUIController
     private void OnSpringFinish()
     {
         isCanClick = true;
+        // The tween's last value comes after UpdateMenuList has read this frame's, so it lands here.
+        firstPercent = tween.CurveValue;
         this.isDragEnd = false;
         this.listGo.transform.position = mBezierValue.GetBezierValue(0.5f);
         PlayTweenGroup(listGo, 8);
