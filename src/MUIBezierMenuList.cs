@@ -327,10 +327,10 @@ public class MUIBezierMenuList : BaseUIController
 
         // Every drag event queues this check. A drag that keeps moving is still ended 0.4 s after
         // its first event, and the next event starts a new segment with its own fling.
-        StartCoroutine(StopInvaildDrag());
+        StartCoroutine(StopInvalidDrag());
     }
 
-    IEnumerator StopInvaildDrag()
+    IEnumerator StopInvalidDrag()
     {
         yield return new WaitForSeconds(0.4f);
         if (isDragSector)
