@@ -59,11 +59,11 @@ public class MUIBezierMenuList : BaseUIController
         UpdateFreezePercent();
 
 
-        GameObject temp = transform.GetChild(0).gameObject;
+        GameObject template = transform.GetChild(0).gameObject;
         for (int i = 0; i < stageNum; i++)
         {
 
-            GameObject newGo = (GameObject)GameObject.Instantiate(temp); 
+            GameObject newGo = (GameObject)GameObject.Instantiate(template); 
             newGo.transform.parent = transform;
             foreach (UILabel label in newGo.GetComponentsInChildren<UILabel>())
             {
@@ -82,7 +82,7 @@ public class MUIBezierMenuList : BaseUIController
             listGos.Add(newGo);
         }
         // Removed at once so only the clones remain as children.
-        GameObject.DestroyImmediate(temp);
+        GameObject.DestroyImmediate(template);
 
         doneLabel = this.listGo.transform.FindChild("Content").FindChild("Label").GetComponent<UILabel>();
         needLabel = this.listGo.transform.FindChild("Content").FindChild("NeedLevel").GetComponent<UILabel>();
@@ -502,11 +502,11 @@ public class MUIBezierMenuList : BaseUIController
 
     public void UpdateMenuList()
     {
-        int iden = listGos.Count;
+        int count = listGos.Count;
 
-        for (int i = 0; i < iden; ++i)
+        for (int i = 0; i < count; ++i)
         {
-            GameObject listGo = listGos[i];
+            GameObject stageGo = listGos[i];
             float percent = firstPercent + i * gapValue;
 
             // While a release or click tween runs, firstPercent follows the tween value.
@@ -519,29 +519,29 @@ public class MUIBezierMenuList : BaseUIController
                 }            
             }
 
-            listGo.transform.position = mBezierValue.GetBezierValue(percent);
+            stageGo.transform.position = mBezierValue.GetBezierValue(percent);
             // Only stages between 0.1 and 0.9 of the curve are shown.
             if (percent > 0.9f || percent < 0.1f)
             {
-                if (listGo.activeSelf)
+                if (stageGo.activeSelf)
                 {
-                    listGo.SetActive(false);
+                    stageGo.SetActive(false);
                 }
             }
             else
             {
-                if (!listGo.activeSelf)
+                if (!stageGo.activeSelf)
                 {
-                    listGo.SetActive(true);
+                    stageGo.SetActive(true);
                 }
                 // For example, a neighbour one gap from the centre gets scale 1 - 0.1667 * 1.2 =
                 // 0.8 and alpha 1 - 0.333 = 0.667.
                 float scaleFactor = Mathf.Abs(percent - 0.5f) * scaleValue;
                 float lerpFactor = Mathf.Lerp(1f, 0f, scaleFactor);
-                listGo.transform.localScale = new Vector3(lerpFactor, lerpFactor, lerpFactor);
+                stageGo.transform.localScale = new Vector3(lerpFactor, lerpFactor, lerpFactor);
 
                 float alphaFactor = (1 - Mathf.Abs(percent - 0.5f) * 2f);
-                UISprite[] childrenSprites = listGo.GetComponentsInChildren<UISprite>();
+                UISprite[] childrenSprites = stageGo.GetComponentsInChildren<UISprite>();
                 foreach (var child in childrenSprites)
                 {
                     child.alpha = alphaFactor;
@@ -549,12 +549,12 @@ public class MUIBezierMenuList : BaseUIController
                 // With lightBlueFactor 10, only a stage within 0.1 of the centre gets any Btn2
                 // highlight. Neighbours get none.
                 float blueFactor = Mathf.Clamp01(1 - Mathf.Abs(percent - 0.5f) * lightBlueFactor);
-                UIWidget child0 = listGo.transform.FindChild("Btn").GetComponent<UIWidget>();
-                UIWidget child1 = listGo.transform.FindChild("Btn2").GetComponent<UIWidget>();
+                UIWidget btnWidget = stageGo.transform.FindChild("Btn").GetComponent<UIWidget>();
+                UIWidget btn2Widget = stageGo.transform.FindChild("Btn2").GetComponent<UIWidget>();
 
                 // Set after the loop, so these two override the shared fade.
-                child0.alpha = (1 - blueFactor) * alphaFactor;
-                child1.alpha = blueFactor;
+                btnWidget.alpha = (1 - blueFactor) * alphaFactor;
+                btn2Widget.alpha = blueFactor;
             }
         }
     }
